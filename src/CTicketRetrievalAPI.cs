@@ -11,7 +11,7 @@ namespace TicketRetrievalAPI
     /// Wraps one JSON POST lookup of a ticket by document number, plus JSONPath helpers for reading
     /// the reply text it returns.
     /// </summary>
-    public class CTicketRetrievalAPI
+    public class CTicketRetrievalAPI : ITicketRetrievalAPI
     {
         public bool CheckIfPropertyExist(string JSONResponse, string pattern)
         {
@@ -114,6 +114,11 @@ namespace TicketRetrievalAPI
                 return exp.Message;
             }
             return null;
+        }
+
+        string ITicketRetrievalAPI.GetTicketRetrievalResponse(string strUri, string docNumber)
+        {
+            return GetTicketRetrievalResponse(strUri, docNumber, null);
         }
     }
 }
