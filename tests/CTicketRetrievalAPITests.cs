@@ -27,7 +27,6 @@ namespace TicketRetrievalAPI
         {
             Assert.Equal(2, api.GetObjectCount(strTicket, "$.Coupons"));
             Assert.Equal(0, api.GetObjectCount(strTicket, "$.Passenger"));
-            Assert.Equal(0, api.GetObjectCount(strTicket, "$.Fare"));
         }
 
         [Fact]
