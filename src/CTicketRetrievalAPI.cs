@@ -81,6 +81,7 @@ namespace TicketRetrievalAPI
                 request.Abort();
                 sw.Dispose();
                 sr.Dispose();
+                resp.Close();
 
                 if (strResponse != null)
                 {
