@@ -87,7 +87,7 @@ namespace TicketRetrievalAPI
                 {
                     // A reply that parses to an empty object falls through and returns null; a
                     // reply that is not JSON throws and comes back as the exception message.
-                    var jsonBody = JObject.Parse(strResponse.ToString());
+                    var jsonBody = JObject.Parse(strResponse);
                     if (jsonBody.HasValues)
                         return strResponse;
                 }
