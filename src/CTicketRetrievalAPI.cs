@@ -54,7 +54,7 @@ namespace TicketRetrievalAPI
             // This replaces the process-wide protocol setting, which affects every later
             // connection in the process.
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-            System.Net.HttpWebRequest request = WebRequest.Create(new System.Uri(strUri)) as System.Net.HttpWebRequest;
+            HttpWebRequest request = WebRequest.Create(new Uri(strUri)) as HttpWebRequest;
             try
             {
                 var tktno = new TicketRequest<TicketInput<string>>(new TicketInput<string>(docNumber));
@@ -62,7 +62,7 @@ namespace TicketRetrievalAPI
                 string strResponse = string.Empty;
 
                 request.KeepAlive = false;
-                request.Method = System.Net.WebRequestMethods.Http.Post;
+                request.Method = WebRequestMethods.Http.Post;
                 request.Accept = "application/json";
                 request.ContentType = "application/json";
                 // The length counts characters, not encoded bytes, so it matches only while the
